@@ -1,0 +1,59 @@
+using UnityEngine;
+
+namespace CydaNix
+{
+    public class PlayerPrefsCommon {
+
+        /// <summary>
+        /// Setters change the in-memory store; it reaches disk on Save or a normal application
+        /// quit.
+        /// </summary>
+        public static void SetInt(string key, int val) {
+            PlayerPrefs.SetInt(key, val);
+        }
+
+        public static void SetFloat(string key, float val) {
+            PlayerPrefs.SetFloat(key, val);
+        }
+
+        public static void SetString(string key, string val) {
+            PlayerPrefs.SetString(key, val);
+        }
+
+        /// <summary>
+        /// The fallback is returned when the key is absent.
+        /// </summary>
+        public static int GetInt(string key, int val = 0) {
+            return PlayerPrefs.GetInt(key, val);
+        }
+
+        public static float GetFloat(string key, float val = 0f) {
+            return PlayerPrefs.GetFloat(key, val);
+        }
+
+        public static string GetString(string key, string val = "") {
+            return PlayerPrefs.GetString(key, val);
+        }
+
+        public static bool HasKey(string key) {
+            return PlayerPrefs.HasKey(key);
+        }
+
+        public static void DeleteKey(string key) {
+            PlayerPrefs.DeleteKey(key);
+        }
+
+        public static void DeleteAll() {
+            PlayerPrefs.DeleteAll();
+        }
+
+        /// <summary>
+        /// PlayerPrefs.Save returns nothing, so true is returned unconditionally and no write
+        /// failure is reported.
+        /// </summary>
+        public static bool Save() {
+            PlayerPrefs.Save();
+            return true;
+        }
+    }
+}
