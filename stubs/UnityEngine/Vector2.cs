@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.Vector2 (not the engine).
+namespace UnityEngine
+{
+    public struct Vector2
+    {
+        public float x;
+        public float y;
+
+        public Vector2(float x, float y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+    }
+}
