@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// Chases a weapon and hits it on reaching it; goes when it hits or its target is gone.
+/// </summary>
+public class Rocket_Intercept : MonoBehaviour
+{
+    // Units per second: well above a rocket's, so it catches one within the warning radius.
+    public float speed = 30f;
+
+    private GameObject _target;
+
+    public void LaunchAt(GameObject target)
+    {
+        _target = target;
+    }
+
+    void Update()
+    {
+        if (_target == null)
+        {
+            Destroy(transform.parent.gameObject);
+            return;
+        }
+
+        Vector3 toTarget = _target.transform.position - transform.position;
+        float step = speed * Time.deltaTime;
+        if (toTarget.magnitude <= step)
+        {
+            Weapon weapon = _target.GetComponent<Weapon>();
+            // Another interceptor may have finished it this frame.
+            if (weapon.Health > 0) weapon.GotHit();
+            Destroy(transform.parent.gameObject);
+            return;
+        }
+        transform.position += toTarget.normalized * step;
+    }
+}
