@@ -1,0 +1,13 @@
+namespace AI
+{
+    public enum SuperWeaponTypes
+    {
+        NONE,
+        TSAR,
+        COBALT,
+        STEALTHBOMBER,
+        SATELLITE,
+        INFILTRATORS,
+        IRONDOME
+    }
+}

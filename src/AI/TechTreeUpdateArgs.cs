@@ -1,0 +1,11 @@
+using System;
+
+namespace AI
+{
+    public class TechTreeUpdateArgs : EventArgs
+    {
+        public enum UpdateTypes { LevelUp, HUDHighlightAvailable };
+
+        public UpdateTypes Type { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Models
+{
+    /// <summary>
+    /// Marks a view that observes a model.
+    /// </summary>
+    public interface IObserver
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Models
+{
+    /// <summary>
+    /// Marks a model that a view observes.
+    /// </summary>
+    public interface ISubject
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models
+{
+    public class NationState
+    {
+        public enum States { active, destroyed };
+    }
+}
