@@ -365,9 +365,8 @@ namespace AI
                 }
                 else
                 {
-                    List<NationModel> attackingNations = attackingAlliance.Nations;
-                    // Shuffles the attacking alliance's own nation list in place, so its order
-                    // changes for every other user.
+                    // A shuffled copy, so the attacking alliance's own nation list keeps its order.
+                    List<NationModel> attackingNations = attackingAlliance.Nations.ToList();
                     attackingNations.Shuffle();
                     if (attackingNations.Count > 0)
                     {
