@@ -49,9 +49,9 @@ public static class Program
     {
         foreach (HUDButton b in HUD.Instance.GetComponentsInChildren<HUDButton>())
         {
-            Console.WriteLine("{0}: {1} [{2}]", b.name, b.statusText.shownText, b.button.spriteNames[b.button.spriteId]);
+            Console.WriteLine("{0}: {1} [{2}]", b.gameObject.name, b.statusText.shownText, b.button.spriteNames[b.button.spriteId]);
         }
-        Console.WriteLine("in flight: " + string.Join(", ", GraphicsManager.Instance.IntroRocket.GetComponentsInChildren<Weapon>().Select(w => w.name)));
+        Console.WriteLine("in flight: " + string.Join(", ", GraphicsManager.Instance.IntroRocket.GetComponentsInChildren<Weapon>().Select(w => w.gameObject.name)));
         foreach (AllianceModel alliance in Shell.Instance.Game.Alliances)
         {
             Console.WriteLine("{0}{1}: {2}", alliance.Name, alliance.IsHuman ? " (you)" : "",

@@ -13,6 +13,7 @@ public static class SceneLoader
     public static void LoadScene0()
     {
         Host.Clear();
+        new GameObject("Analytics").AddComponent<Analytics>();
         new GameObject("Shell").AddComponent<Shell>();
 
         GraphicsManager graphics = new GameObject("GraphicsManager").AddComponent<GraphicsManager>();
