@@ -47,9 +47,6 @@ public class LocalizeThis : MonoBehaviour
             if (myTextMesh != null && localizedString != string.Empty)
             {
                 myTextMesh.text = localizedString;
-                // Overset is checked before the affixes are added, so it applies to the bare
-                // localized string only.
-                myTextMesh.CheckOverset();
 
                 if (suffix != string.Empty)
                     myTextMesh.text += suffix;
@@ -63,6 +60,8 @@ public class LocalizeThis : MonoBehaviour
                 if (locPrefix != string.Empty)
                     myTextMesh.text = LocalizationManager.getLocalizedString(locPrefix, "---") + myTextMesh.text;
 
+                // Overset is checked after the last affix, so the whole label fits.
+                myTextMesh.CheckOverset();
                 myTextMesh.Commit();
             }
         }

@@ -35,10 +35,11 @@ public class PrefabFontSwitcher : MonoBehaviour
                 myTextMesh.font = fontSwitcher.ruWhite;
                 if (myTextMesh.formatting)
                 {
-                    // Same 640/768 width rescale as FontSwitcher, e.g. 384 becomes 320; unlike
-                    // FontSwitcher, the text case is not changed.
+                    // Same 640/768 width rescale as FontSwitcher, e.g. 384 becomes 320; as there,
+                    // Russian is shown in upper case and switching back lowers it.
                     myTextMesh.wordWrapWidth = Mathf.RoundToInt(myTextMesh.wordWrapWidth / 768f * 640f);
                 }
+                myTextMesh.text = myTextMesh.text.ToUpper();
                 myTextMesh.Commit();
             }
             else if (myTextMesh.font == fontSwitcher.standardBlue)
@@ -48,6 +49,7 @@ public class PrefabFontSwitcher : MonoBehaviour
                 {
                     myTextMesh.wordWrapWidth = Mathf.RoundToInt(myTextMesh.wordWrapWidth / 768f * 640f);
                 }
+                myTextMesh.text = myTextMesh.text.ToUpper();
                 myTextMesh.Commit();
             }
         }
@@ -60,6 +62,7 @@ public class PrefabFontSwitcher : MonoBehaviour
                 {
                     myTextMesh.wordWrapWidth = Mathf.RoundToInt(myTextMesh.wordWrapWidth / 640f * 768f);
                 }
+                myTextMesh.text = myTextMesh.text.ToLower();
                 myTextMesh.Commit();
             }
             else if (myTextMesh.font == fontSwitcher.ruBlue)
@@ -69,6 +72,7 @@ public class PrefabFontSwitcher : MonoBehaviour
                 {
                     myTextMesh.wordWrapWidth = Mathf.RoundToInt(myTextMesh.wordWrapWidth / 640f * 768f);
                 }
+                myTextMesh.text = myTextMesh.text.ToLower();
                 myTextMesh.Commit();
             }
         }
