@@ -20,7 +20,10 @@ namespace AI
         };
 
         // Seconds between two turns of a computer player.
-        public const float CPU_ACT_INTERVAL = 10f;
+        public static float CPU_ACT_INTERVAL = 10f;
+
+        // The AI's chances; a seeded one makes a run repeatable.
+        public static System.Random Random = new System.Random();
 
         // How armed the agent currently is; General sets it after a turn without a missile launch.
         public float ArmCurrent = 0f;

@@ -13,7 +13,7 @@ namespace AI
         protected TechTree techTree;
         protected DecisionMap decisionMap;
         protected RocketMap rocketMap;
-        protected System.Random rnd = new System.Random();
+        protected System.Random rnd = AISettings.Random;
         protected OrderQueue orderQueue = new OrderQueue();
         protected Order currentOrder;
         protected List<Order.OrderType> acceptedOrders = new List<Order.OrderType>();

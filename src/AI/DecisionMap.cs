@@ -18,7 +18,6 @@ namespace AI
         }
 
         private readonly List<DecisionMapEntry> entries = new List<DecisionMapEntry>();
-        private readonly System.Random rnd = new System.Random();
 
         public DecisionMapEntry GetEntry(AllianceModel alliance)
         {
@@ -54,7 +53,7 @@ namespace AI
             {
                 List<AllianceModel> others = entries.Select(e => e.Alliance).Where(a => a != alliance && ActiveNations(a).Any()).ToList();
                 if (others.Count == 0) return null;
-                enemy = others[rnd.Next(others.Count)];
+                enemy = others[AISettings.Random.Next(others.Count)];
             }
             return ActiveNations(enemy).OrderBy(n => alliance.Nations.Min(own => (own.Position - n.Position).sqrMagnitude)).FirstOrDefault();
         }

@@ -4,8 +4,6 @@ namespace AI
 {
     public static class ListExtensions
     {
-        private static readonly System.Random rnd = new System.Random();
-
         /// <summary>
         /// Fisher–Yates shuffle in place.
         /// </summary>
@@ -13,7 +11,7 @@ namespace AI
         {
             for (int i = list.Count - 1; i > 0; i--)
             {
-                int j = rnd.Next(i + 1);
+                int j = AISettings.Random.Next(i + 1);
                 T tmp = list[i];
                 list[i] = list[j];
                 list[j] = tmp;
