@@ -39,6 +39,10 @@ namespace Loader
                     StartCoroutine(loadLevel()); //This starts the coroutine to check the download status
                 }
             }
+            if (showError)
+            { //Show the Error GUI?
+                GUI.Label(new Rect(10, 10, Screen.width - 10, 20), errorMessage);
+            }
         }
 
         /// <summary>
@@ -50,16 +54,17 @@ namespace Loader
 
             if (!GooglePlayDownloader.RunningOnAndroid())
             { //Are we on Android?
-                // A GUI.Label call outside OnGUI draws nothing, so off Android this screen stays
-                // blank and no scene is loaded.
-                GUI.Label(new Rect(10, 10, Screen.width - 10, 20), "Use GooglePlayDownloader only on an Android device!");
+                // Off Android no scene is loaded; OnGUI shows this message.
+                errorMessage = "Use GooglePlayDownloader only on an Android device!";
+                showError = true;
                 return;
             }
             expPath = GooglePlayDownloader.GetExpansionFilePath(); //Get expansion file path
             // A null path means external storage is unavailable; no download or load is attempted.
             if (expPath == null)
             { //Is expansion file path null?
-                GUI.Label(new Rect(10, 10, Screen.width - 10, 20), "External storage is not available!");
+                errorMessage = "External storage is not available!";
+                showError = true;
             }
             else
             {
@@ -112,7 +117,6 @@ namespace Loader
                     {
                         errorMessage = www.error;
                     }
-                    // showError is set here, but OnGUI draws only the download prompt.
                     showError = true; //Error occurred, so display GUI to tell player
                 }
                 else
