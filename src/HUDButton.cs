@@ -30,6 +30,7 @@ public abstract class HUDButton : MonoBehaviour, IHUDButton
     {
         _progressCount++;
         progressbar.Reset();
+        UpdateButtonState();
     }
 
     void OnMouseDown()

@@ -7,8 +7,11 @@ public class Rocket_Intercept : MonoBehaviour
 {
     // Units per second: well above a rocket's, so it catches one within the warning radius.
     public float speed = 30f;
+    // Seconds on the launch pad before the chase, so a fast enough weapon arrives first.
+    public float launchDelay = 2f;
 
     private GameObject _target;
+    private float _launched = 0f;
 
     public void LaunchAt(GameObject target)
     {
@@ -22,6 +25,7 @@ public class Rocket_Intercept : MonoBehaviour
             Destroy(transform.parent.gameObject);
             return;
         }
+        if ((_launched += Time.deltaTime) < launchDelay) return;
 
         Vector3 toTarget = _target.transform.position - transform.position;
         float step = speed * Time.deltaTime;

@@ -24,10 +24,11 @@ public static class SceneLoader
         graphics.InterceptRocket = Prefab<Rocket_Intercept>("InterceptRocket").gameObject;
         Rocket_Intercept advancedIntercept = Prefab<Rocket_Intercept>("AdvancedInterceptRocket");
         advancedIntercept.speed = 40f;
+        advancedIntercept.launchDelay = 1f;
         graphics.AdvancedInterceptRocket = advancedIntercept.gameObject;
-        graphics.stealthBomber = Prefab<StealthBomber>("StealthBomber").gameObject;
-        graphics.satellite = Prefab<Satellite>("Satellite").gameObject;
-        graphics.paratrooper = Prefab<Paratrooper>("Paratrooper").gameObject;
+        graphics.stealthBomber = Aircraft<StealthBomber>("StealthBomber");
+        graphics.satellite = Aircraft<Satellite>("Satellite");
+        graphics.paratrooper = Aircraft<Paratrooper>("Paratrooper");
 
         FontSwitcher fonts = new GameObject("FontSwitcher").AddComponent<FontSwitcher>();
         fonts.standardWhite = new tk2dFontData { name = "standardWhite" };
@@ -60,6 +61,9 @@ public static class SceneLoader
         {
             NRocket rocket = Prefab<NRocket>(name + "_" + (Weapon.WeaponType)i);
             rocket.lives = lives;
+            // Cruise, IRBM, ICBM, TSAR, Stealth, Cobalt: faster than 21 units a second gets
+            // through before a basic interceptor leaves its pad.
+            rocket.speed = new[] { 8f, 12f, 25f, 15f, 15f, 15f }[i];
             GameObject stage = Host.Asset("Stage");
             stage.AddComponent<Renderer>().material = new Material();
             Rocket_fadeintoNothingness fade = stage.AddComponent<Rocket_fadeintoNothingness>();
@@ -69,6 +73,13 @@ public static class SceneLoader
             rockets[i] = rocket.gameObject;
         }
         return rockets;
+    }
+
+    private static GameObject Aircraft<T>(string name) where T : StealthBomber, new()
+    {
+        T aircraft = Prefab<T>(name);
+        aircraft.speed = 25f;
+        return aircraft.gameObject;
     }
 
     private static T Prefab<T>(string name) where T : Component, new()

@@ -30,13 +30,13 @@ public class WeaponTests
         rocket.FlagForInterception();
         Assert.True(rocket.IsFlaggedForInterception);
 
-        Host.Run(1.4f);
+        Host.Run(1.8f);
         GameObject stage = GameObject.Find("Stage");
         Assert.Same(rocket.transform, stage.transform.parent);
         Host.Run(0.2f);
         Assert.Null(stage.transform.parent);
 
-        Host.Run(1.5f);
+        Host.Run(1.9f);
         Assert.True(rocket == null);
         Assert.Empty(InFlight<Rocket_Intercept>());
         Assert.Equal(NationState.States.destroyed, borealia.CurrentState);
@@ -60,7 +60,7 @@ public class WeaponTests
         Host.Frame(0.1f);
         Assert.True(rocket.IsFlaggedForInterception);
         Assert.Equal(2, InFlight<Rocket_Intercept>().Length);
-        Host.Run(0.7f);
+        Host.Run(2f);
         Assert.Equal(1, rocket.Health);
         Host.Frame(0.1f);
         Assert.True(rocket == null);
