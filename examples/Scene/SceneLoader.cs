@@ -78,7 +78,7 @@ public static class SceneLoader
     private static GameObject Aircraft<T>(string name) where T : StealthBomber, new()
     {
         T aircraft = Prefab<T>(name);
-        aircraft.speed = 25f;
+        aircraft.speed = 35f;
         return aircraft.gameObject;
     }
 
