@@ -65,6 +65,11 @@ public class GameTests
         }
     }
 
+    private static void Act(AllianceModel alliance)
+    {
+        ((NPlayer)alliance.GetPlayer()).Act();
+    }
+
     private static void OutOfAction(AllianceModel alliance)
     {
         alliance.Nations.ForEach(n => n.PutOutOfAction());
@@ -214,5 +219,101 @@ public class GameTests
         Assert.True(cruise == null);
         Assert.Equal(NationState.States.destroyed, Nation("Borealia").CurrentState);
         Assert.Equal(2, Rockets(game.Alliances[1]).Count(r => r.target.x <= 0f));
+    }
+
+    [Fact]
+    public void ComputerFirstStrikesThenDefendsAndAttacksOnlyWithinRange()
+    {
+        Game game = Load();
+        AllianceModel east = game.Alliances[1];
+        AllianceModel south = game.Alliances[2];
+        NationModel albion = Nation("Albion");
+        NationModel dacia = Nation("Dacia");
+        OutOfAction(south);
+        Act(east);
+        Host.Run(1.1f);
+        Assert.Equal(3, Rockets(east).Count(r => (r.target - albion.Position).sqrMagnitude == 0f));
+
+        albion.RocketBase.FireRocket(dacia.Position, false, Weapon.WeaponType.Cruise, albion, dacia);
+        NRocket incoming = Rockets(game.Alliances[0]).Single();
+        Act(east);
+        Assert.True(incoming.IsFlaggedForInterception);
+        Host.Run(6f);
+        Assert.True(incoming == null);
+        Assert.Equal(NationState.States.active, dacia.CurrentState);
+
+        Act(east);
+        Assert.Single(Rockets(east));
+
+        Game far = Load();
+        OutOfAction(far.Alliances[1]);
+        Act(far.Alliances[2]);
+        Host.Run(8f);
+        Act(far.Alliances[2]);
+        Assert.Empty(Rockets(far.Alliances[2]));
+    }
+
+    [Fact]
+    public void ComputerResearchesBuildsAndUsesItsSuperWeapons()
+    {
+        Game game = Load();
+        AllianceModel east = game.Alliances[1];
+        AllianceModel south = game.Alliances[2];
+        Upgrade(east.GetTechTree(), TechTree.Branches.RECON, TechTree.Branches.EFFICIENCY);
+        Upgrade(south.GetTechTree(), TechTree.Branches.MISSILE, TechTree.Branches.NATION);
+        Assert.Equal(SuperWeaponTypes.COBALT, east.SuperWeaponManager.AssignedType);
+        Host.Run(75.5f);
+        Assert.Equal(TechTreeSuperWeapon.WeaponStates.CanUse, east.GetTechTree().GetSuperWeaponState(SuperWeaponTypes.COBALT));
+        Assert.Equal(TechTreeSuperWeapon.WeaponStates.CanUse, south.GetTechTree().GetSuperWeaponState(SuperWeaponTypes.IRONDOME));
+
+        for (int i = 0; i < 20 && !Rockets(east).Any(r => r.gameObject.name == "Rocket_Cobalt"); i++)
+            Act(east);
+        Assert.Contains(Rockets(east), r => r.gameObject.name == "Rocket_Cobalt");
+        Assert.Equal(TechTreeSuperWeapon.WeaponStates.CanBuild, east.GetTechTree().GetSuperWeaponState(SuperWeaponTypes.COBALT));
+
+        Act(south);
+        NationModel albion = Nation("Albion");
+        albion.RocketBase.FireRocket(Nation("Elysia").Position, false, Weapon.WeaponType.Cruise, albion, Nation("Elysia"));
+        albion.RocketBase.FireRocket(Nation("Garamantia").Position, false, Weapon.WeaponType.Cruise, albion, Nation("Garamantia"));
+        Act(south);
+        Assert.All(Rockets(game.Alliances[0]), r => Assert.True(r.IsFlaggedForInterception));
+        Assert.Equal(TechTreeSuperWeapon.WeaponStates.CanBuild, south.GetTechTree().GetSuperWeaponState(SuperWeaponTypes.IRONDOME));
+    }
+
+    [Fact]
+    public void ComputerSendsNoSatelliteWhileItsOwnWouldHitItsAlliance()
+    {
+        for (int blocked = 0; blocked < 2; blocked++)
+        {
+            Game game = Load(alliance: "East");
+            AllianceModel west = game.Alliances[0];
+            Upgrade(west.GetTechTree(), TechTree.Branches.MISSILE, TechTree.Branches.NATION);
+            Host.Run(65.5f);
+            Satellite own = (Object.Instantiate(GraphicsManager.Instance.Aircraft(SuperWeaponTypes.SATELLITE), Vector3.zero, Quaternion.identity) as GameObject).GetComponent<Satellite>();
+            own.LaunchTo(Nation("Gallia").Position, Nation("Gallia"), west);
+            if (blocked == 0) Satellite.SatelliteList.Remove("West");
+            for (int i = 0; i < 20; i++)
+                Act(west);
+            Assert.Equal(blocked == 1, Satellite.SatelliteList["West"] == own);
+        }
+    }
+
+    [Fact]
+    public void GameStopsWhenThePlayerOrAllEnemiesAreOutOfAction()
+    {
+        Game game = Load();
+        OutOfAction(game.Alliances[0]);
+        Host.Frame(0.1f);
+        Assert.False(game.IsRunning);
+        Assert.Equal("v=1&t=event&ec=Game&ea=GameOver&el=Lost&ev=-1", Analytics.gua.sent.Last());
+
+        game = Load();
+        OutOfAction(game.Alliances[1]);
+        Host.Frame(0.1f);
+        Assert.True(game.IsRunning);
+        OutOfAction(game.Alliances[2]);
+        Host.Frame(0.1f);
+        Assert.False(game.IsRunning);
+        Assert.Equal("v=1&t=event&ec=Game&ea=GameOver&el=Won&ev=-1", Analytics.gua.sent.Last());
     }
 }
