@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Models;
 using UnityEngine;
@@ -162,7 +163,7 @@ namespace AI
                 manager.BuildSuperWeapon();
         }
 
-        private System.Collections.Generic.List<NationModel> ActiveNations()
+        private List<NationModel> ActiveNations()
         {
             return alliance.Nations.Where(n => n.CurrentState == NationState.States.active).ToList();
         }
