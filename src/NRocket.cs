@@ -36,17 +36,15 @@ public class NRocket : Weapon
         // A rocket shot down this frame is gone at its end.
         if (!_flying || _lives <= 0) return;
 
-        Vector3 toTarget = target - transform.position;
-        float step = speed * Time.deltaTime;
-        if (toTarget.magnitude <= step)
+        Vector3 next = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
+        transform.position = next;
+        if ((next - target).sqrMagnitude == 0f)
         {
             _flying = false;
-            transform.position = target;
             _targetNation.PutOutOfAction();
             Destroy();
             return;
         }
-        transform.position += toTarget.normalized * step;
 
         InterceptWarningCalculation(_targetNation);
 

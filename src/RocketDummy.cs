@@ -21,14 +21,12 @@ public class RocketDummy : MonoBehaviour
     {
         if (!_flying) return;
 
-        Vector3 toTarget = _target - transform.position;
-        float step = speed * Time.deltaTime;
-        if (toTarget.magnitude <= step)
+        Vector3 next = Vector3.MoveTowards(transform.position, _target, speed * Time.deltaTime);
+        transform.position = next;
+        if ((next - _target).sqrMagnitude == 0f)
         {
             _flying = false;
             Destroy(transform.parent.gameObject);
-            return;
         }
-        transform.position += toTarget.normalized * step;
     }
 }

@@ -27,16 +27,15 @@ public class Rocket_Intercept : MonoBehaviour
         }
         if ((_launched += Time.deltaTime) < launchDelay) return;
 
-        Vector3 toTarget = _target.transform.position - transform.position;
-        float step = speed * Time.deltaTime;
-        if (toTarget.magnitude <= step)
+        Vector3 goal = _target.transform.position;
+        Vector3 next = Vector3.MoveTowards(transform.position, goal, speed * Time.deltaTime);
+        transform.position = next;
+        if ((next - goal).sqrMagnitude == 0f)
         {
             Weapon weapon = _target.GetComponent<Weapon>();
             // Another interceptor may have finished it this frame.
             if (weapon.Health > 0) weapon.GotHit();
             Destroy(transform.parent.gameObject);
-            return;
         }
-        transform.position += toTarget.normalized * step;
     }
 }

@@ -29,16 +29,15 @@ public class StealthBomber : Weapon
         // One shot down this frame is gone at its end.
         if (!_flying || _lives <= 0) return;
 
-        Vector3 toGoal = (_returning ? _home : target) - transform.position;
-        float step = speed * Time.deltaTime;
-        if (toGoal.magnitude > step)
+        Vector3 goal = _returning ? _home : target;
+        Vector3 next = Vector3.MoveTowards(transform.position, goal, speed * Time.deltaTime);
+        transform.position = next;
+        if ((next - goal).sqrMagnitude > 0f)
         {
-            transform.position += toGoal.normalized * step;
             if (!_returning) InterceptWarningCalculation(epicenter);
         }
         else if (!_returning)
         {
-            transform.position = target;
             Strike();
             _returning = true;
         }
