@@ -105,7 +105,7 @@ namespace UnityEngine
             Drawn.Clear();
             _pressed = null;
             Application.loadedLevelName = null;
-            typeof(PlayerPrefs).GetField("_values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            PlayerPrefs._values = null;
         }
 
         internal static IEnumerable<Component> SceneComponents()

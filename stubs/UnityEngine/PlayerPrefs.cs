@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        private static Dictionary<string, string> _values;
+        internal static Dictionary<string, string> _values;
 
         private static string FilePath
         {
