@@ -63,7 +63,7 @@ public static class SceneLoader
             rocket.lives = lives;
             // Cruise, IRBM, ICBM, TSAR, Stealth, Cobalt: faster than 21 units a second gets
             // through before a basic interceptor leaves its pad.
-            rocket.speed = new[] { 8f, 12f, 25f, 15f, 15f, 15f }[i];
+            rocket.speed = new[] { 8f, 12f, 25f, 25f, 15f, 25f }[i];
             GameObject stage = Host.Asset("Stage");
             stage.AddComponent<Renderer>().material = new Material();
             Rocket_fadeintoNothingness fade = stage.AddComponent<Rocket_fadeintoNothingness>();

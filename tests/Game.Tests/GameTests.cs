@@ -124,6 +124,8 @@ public class GameTests
         Assert.Equal("Rocket_TSAR", Rockets(west).Single().gameObject.name);
         Assert.Equal(TechTreeSuperWeapon.WeaponStates.CanBuild, tree.GetSuperWeaponState(SuperWeaponTypes.TSAR));
         Assert.Equal("TSAR_CanBuild", Sprite());
+        Host.Run(6f);
+        Assert.Equal(NationState.States.destroyed, Nation("Dacia").CurrentState);
     }
 
     [Fact]
