@@ -15,6 +15,8 @@ public class HighlightController : HUDButton
 
     private bool IsAvailable;
     private Controllers.HumanPlayerController playerController;
+    // The tree subscribed to; Reset leaves it, as the player's alliance is cleared by then.
+    private TechTree techTree;
 
     #region MonoBehaviour
     public override void Awake()
@@ -39,7 +41,8 @@ public class HighlightController : HUDButton
     public override void InitAndStart()
     {
         base.InitAndStart();
-        playerController.GetHumanPlayer().Alliance.GetTechTree().TechTreeUpdateEvent += HandleTechTreeUpdateEvent;
+        techTree = playerController.GetHumanPlayer().Alliance.GetTechTree();
+        techTree.TechTreeUpdateEvent += HandleTechTreeUpdateEvent;
 
         // Available from the start once the RECON branch is at level 2 or higher.
         IsAvailable = playerController.GetHumanPlayer().Alliance.GetTechTree().GetLevel(AI.TechTree.Branches.RECON) >= 2;
@@ -49,6 +52,7 @@ public class HighlightController : HUDButton
     public override void Reset()
     {
         IsAvailable = false;
+        if (techTree != null) techTree.TechTreeUpdateEvent -= HandleTechTreeUpdateEvent;
         base.Reset();
     }
 

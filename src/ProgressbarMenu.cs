@@ -52,6 +52,10 @@ public class ProgressbarMenu : MonoBehaviour
 
     public IEnumerator ProgressAndDeactivate(float timer)
     {
+        // A countdown started while a Reset's exit flag is up waits for it to drop, so the flag
+        // stops only the countdowns that were running before.
+        while (coroutineexit)
+            yield return null;
         for (float time = 0; time < timer; time += Time.deltaTime)
         {
             // Fraction elapsed, e.g. after 15 s of a 60 s timer the bar is at 0.25.

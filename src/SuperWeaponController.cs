@@ -37,6 +37,7 @@ public class SuperWeaponController : HUDButton
 
     public override void Reset()
     {
+        Shell.Instance.Game.GetPlayerAlliance().GetTechTree().SuperWeaponUpdateEvent -= OnSuperWeaponUpdate;
         base.Reset();
         UpdateSuperButtonState(SuperWeaponTypes.NONE, TechTreeSuperWeapon.WeaponStates.Idle);
         // Cleared after the idle update so that later CanResearch updates redraw the button again.

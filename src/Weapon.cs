@@ -60,7 +60,8 @@ public class Weapon : MonoBehaviour
         }
     }
 
-    public void Reset()
+    // Not named Reset: the editor sends Reset to a component when it is added.
+    public void ResetWeapon()
     {
         Destroy();
     }
