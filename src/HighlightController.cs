@@ -45,7 +45,7 @@ public class HighlightController : HUDButton
         techTree.TechTreeUpdateEvent += HandleTechTreeUpdateEvent;
 
         // Available from the start once the RECON branch is at level 2 or higher.
-        IsAvailable = playerController.GetHumanPlayer().Alliance.GetTechTree().GetLevel(AI.TechTree.Branches.RECON) >= 2;
+        IsAvailable = techTree.GetLevel(AI.TechTree.Branches.RECON) >= 2;
         UpdateButtonState();
     }
 
