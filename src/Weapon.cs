@@ -43,9 +43,9 @@ public class Weapon : MonoBehaviour
         _lives = startLives;
 
         // Add aircraft to rocketMap's aircraft list
-        if (((object)this).GetType() == typeof(Satellite) ||
-            ((object)this).GetType() == typeof(Paratrooper) ||
-            ((object)this).GetType() == typeof(StealthBomber))
+        if (GetType() == typeof(Satellite) ||
+            GetType() == typeof(Paratrooper) ||
+            GetType() == typeof(StealthBomber))
         {
             AI.RocketMap.Instance.RegisterAircraft(this);
         }
@@ -68,13 +68,13 @@ public class Weapon : MonoBehaviour
 
     protected virtual void Destroy()
     {
-        if (((object)this).GetType() == typeof(NRocket))
+        if (GetType() == typeof(NRocket))
         {
             AI.RocketMap.Instance.RemoveRocket((NRocket)this);
         }
-        else if (((object)this).GetType() == typeof(Satellite) ||
-            ((object)this).GetType() == typeof(Paratrooper) ||
-            ((object)this).GetType() == typeof(StealthBomber))
+        else if (GetType() == typeof(Satellite) ||
+            GetType() == typeof(Paratrooper) ||
+            GetType() == typeof(StealthBomber))
         {
             AI.RocketMap.Instance.RemoveAircraft(this);
         }
