@@ -40,9 +40,7 @@ public class LocalizeThis : MonoBehaviour
         if (myID != string.Empty)
         {
             tk2dTextMesh myTextMesh = gameObject.GetComponent<tk2dTextMesh>();
-            string localizedString = string.Empty;
-
-            localizedString = LocalizationManager.getLocalizedString(myID, "---");
+            string localizedString = LocalizationManager.getLocalizedString(myID, "---");
 
             if (myTextMesh != null && localizedString != string.Empty)
             {

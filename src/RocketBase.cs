@@ -81,9 +81,8 @@ public class RocketBase : MonoBehaviour
         rocketobj.transform.position = transform.position;
         rocketobj.transform.rotation = transform.rotation;
 
-        GameObject tmpObj;
         // Dummy rockets are not reported to the rocket map.
-        tmpObj = Instantiate(GraphicsManager.Instance.DummyRocket(type), transform.position, transform.rotation) as GameObject;
+        GameObject tmpObj = Instantiate(GraphicsManager.Instance.DummyRocket(type), transform.position, transform.rotation) as GameObject;
         tmpObj.transform.parent = rocketobj.transform;
         RocketDummy rocketscript = tmpObj.GetComponent<RocketDummy>();
         rocketscript.LaunchTo(target);

@@ -370,8 +370,7 @@ namespace AI
                     attackingNations.Shuffle();
                     if (attackingNations.Count > 0)
                     {
-                        NationModel nm = null;
-                        nm = attackingNations.FirstOrDefault(n => n.Alliance == attackingAlliance);
+                        NationModel nm = attackingNations.FirstOrDefault(n => n.Alliance == attackingAlliance);
                         if (nm == null)
                         {
                             nm = attackingNations.First();
