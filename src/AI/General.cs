@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Models;
-using AI;
 using UnityEngine;
 
 namespace AI
