@@ -113,10 +113,7 @@ namespace Loader
 
                 if (www.error != null)
                 { //Check for errors
-                    if (www.error != null)
-                    {
-                        errorMessage = www.error;
-                    }
+                    errorMessage = www.error;
                     showError = true; //Error occurred, so display GUI to tell player
                 }
                 else
